@@ -12,7 +12,7 @@ namespace FaceDetector
 	public class AutoCaras : IAutoCaras
 	{
 		private byte[,] imagenMedia;
-		private static object instance = null;
+		private static AutoCaras instance = null;
 		private IList autoCaras;
 		private int rows, cols;
 		private bool entrenado;
@@ -22,7 +22,7 @@ namespace FaceDetector
 			entrenado = false;
 		}
 
-		public static object getInstance()
+		public static AutoCaras getInstance()
 		{
 			if (instance == null)
 			{

@@ -22,6 +22,29 @@ namespace FaceDetector {
 		private float valorFitness;	// Valor de Fitness de la cara [ PCA o FLD ]
 		private float valorAsimetria; // Valor de Fitness de la cara [ Asimetria ]
 		#endregion
+		#region Constructores
+		/// <summary>
+		/// The two eye candidates may come in either order: p1 is kept as the left one. The face
+		/// square starts Weye left of and Heye above the left eye.
+		/// </summary>
+		public Cara(Point ojo1, Point ojo2, IImagen imag) {
+			imagen = imag;
+			/* Ordena los ojos: p1 el izquierdo */
+			p1 = (ojo1.X <= ojo2.X) ? ojo1 : ojo2;
+			p2 = (ojo1.X <= ojo2.X) ? ojo2 : ojo1;
+			/* Dimensiones de la cara */
+			calcularDeye();
+			calcularHface();
+			calcularHeye();
+			calcularWeye();
+			calcularInclinacion();
+			posicion = new Point(p1.X - Weye, p1.Y - Heye);
+			valorFitness = Single.NegativeInfinity;
+			rasgos = new ArrayList();
+			/* Segmenta la cara */
+			calcularCara();
+		}
+		#endregion
 		#region Implementación de la interfaz ICara
 		/// <summary>
 		/// Scores the face by the inverse of its distance to the mean in face space, so a nearer

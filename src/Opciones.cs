@@ -9,7 +9,7 @@ namespace FaceDetector
 	// Patrón singleton
 	public sealed class Opciones : IOpciones, IDisposable
 	{
-		private static object instance = null;
+		private static Opciones instance = null;
 		private Microsoft.Win32.RegistryKey clave;
 		/// <summary>
 		/// Opens HKLM\Software for writing, which needs administrator rights; otherwise OpenSubKey
@@ -26,7 +26,7 @@ namespace FaceDetector
 		/// Lazily created and not thread-safe: two threads could each build an instance. After
 		/// Dispose the next call reopens the key.
 		/// </summary>
-		public static object getInstance()
+		public static Opciones getInstance()
 		{
 			if (instance == null)
 			{

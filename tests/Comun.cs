@@ -1,0 +1,127 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using FaceDetector;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FaceDetector.Tests
+{
+	/// <summary>
+	/// What the tests share: a registry of their own, drawn faces, and reflection into the
+	/// windows' private parts.
+	/// </summary>
+	public static class Comun
+	{
+		public static readonly string Temporal;
+
+		static Comun()
+		{
+			Temporal = Path.Combine(Path.GetTempPath(), "facedetector-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Temporal);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Temporal, "registro"));
+		}
+
+		public static Opciones Opciones()
+		{
+			return FaceDetector.Opciones.getInstance();
+		}
+
+		/// <summary>
+		/// A light face, 96x96, with the eyes 24 px apart at (36,38) and (60,38), offset by dx.
+		/// </summary>
+		public static Bitmap DibujarCara(int dx)
+		{
+			Bitmap bmp = new Bitmap(96, 96);
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				g.Clear(Color.FromArgb(200, 200, 200));
+				Brush oscuro = new SolidBrush(Color.FromArgb(20, 20, 20));
+				Brush medio = new SolidBrush(Color.FromArgb(90, 90, 90));
+				foreach (int x in new int[] {36 + dx, 60 + dx})
+				{
+					g.FillEllipse(oscuro, x - 2, 37, 5, 3);	// ojo
+					g.FillRectangle(medio, x - 3, 33, 7, 1);	// ceja
+				}
+				g.FillRectangle(medio, 45 + dx, 53, 2, 2);	// orificios nasales
+				g.FillRectangle(medio, 51 + dx, 53, 2, 2);
+				g.FillRectangle(medio, 42 + dx, 65, 12, 2);	// boca
+			}
+			return bmp;
+		}
+
+		public static string GuardarCara(string nombre, ImageFormat formato)
+		{
+			string fichero = Path.Combine(Temporal, nombre);
+			using (Bitmap bmp = DibujarCara(0))
+				bmp.Save(fichero, formato);
+			return fichero;
+		}
+
+		/// <summary>
+		/// A folder of face squares, as Cara cuts them, for Calcular autocaras.
+		/// </summary>
+		public static string Entrenamiento()
+		{
+			string dir = Path.Combine(Temporal, "entrenamiento");
+			Directory.CreateDirectory(dir);
+			for (int i = 0; i < 4; i++)
+			{
+				using (Bitmap bmp = DibujarCara(i - 2))
+				using (Bitmap cara = bmp.Clone(new Rectangle(26, 30, 45, 45), bmp.PixelFormat))
+					cara.Save(Path.Combine(dir, "cara" + i + ".jpg"), ImageFormat.Jpeg);
+			}
+			return dir;
+		}
+
+		/// <summary>
+		/// A new Aplicacion, as Main makes it, with the settings reset for a short run.
+		/// </summary>
+		public static Aplicacion NuevaAplicacion(int iter)
+		{
+			Opciones param = Opciones();
+			param.iter = iter;
+			param.tamPobInic = 20;
+			param.dirEntrenamiento = Entrenamiento();
+			return new Aplicacion();
+		}
+
+		/// <summary>
+		/// Stands in for the open dialog that answers OK with this file.
+		/// </summary>
+		public static void Abrir(Aplicacion app, string fichero)
+		{
+			Fijar(app, "fichero", fichero);
+			app.iniciarProceso();
+		}
+
+		public static VentanaPrincipal Ventana(Aplicacion app)
+		{
+			return (VentanaPrincipal) Campo(app, "vent");
+		}
+
+		public static string Texto(Aplicacion app, string control)
+		{
+			return ((Control) Campo(Ventana(app), control)).Text;
+		}
+
+		public static object Campo(object obj, string nombre)
+		{
+			return obj.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+		}
+
+		public static void Fijar(object obj, string nombre, object valor)
+		{
+			obj.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, valor);
+		}
+
+		public static object Llamar(object obj, string nombre, params object[] args)
+		{
+			return obj.GetType().GetMethod(nombre, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+		}
+	}
+}
