@@ -38,7 +38,9 @@ namespace FaceDetector
 		{
 			if (im == null)
 			{
-				im = Image.FromFile(fich);
+				// A GIF loads as an indexed bitmap, which SetPixel refuses: every format is copied
+				// into a plain Bitmap.
+				im = new Bitmap(Image.FromFile(fich));
 				fichero = fich;
 			}
 			else

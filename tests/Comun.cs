@@ -44,7 +44,7 @@ namespace FaceDetector.Tests
 				Brush medio = new SolidBrush(Color.FromArgb(90, 90, 90));
 				foreach (int x in new int[] {36 + dx, 60 + dx})
 				{
-					g.FillEllipse(oscuro, x - 2, 37, 5, 3);	// ojo
+					g.FillRectangle(oscuro, x - 2, 37, 4, 2);	// ojo
 					g.FillRectangle(medio, x - 3, 33, 7, 1);	// ceja
 				}
 				g.FillRectangle(medio, 45 + dx, 53, 2, 2);	// orificios nasales
@@ -54,9 +54,14 @@ namespace FaceDetector.Tests
 			return bmp;
 		}
 
-		public static string GuardarCara(string nombre, ImageFormat formato)
+		/// <summary>
+		/// Saves the face as the name's extension says: .gif, .bmp or else .jpg.
+		/// </summary>
+		public static string GuardarCara(string nombre)
 		{
 			string fichero = Path.Combine(Temporal, nombre);
+			ImageFormat formato = nombre.EndsWith(".gif") ? ImageFormat.Gif
+				: nombre.EndsWith(".bmp") ? ImageFormat.Bmp : ImageFormat.Jpeg;
 			using (Bitmap bmp = DibujarCara(0))
 				bmp.Save(fichero, formato);
 			return fichero;

@@ -1,15 +1,16 @@
-using System.Drawing.Imaging;
 using Xunit;
 
 namespace FaceDetector.Tests
 {
 	public class DeteccionTest
 	{
-		[Fact]
-		public void CompletaEncuentraLaCara()
+		[Theory]
+		[InlineData("cara.jpg")]
+		[InlineData("cara.gif")]
+		public void CompletaEncuentraLaCara(string nombre)
 		{
 			Aplicacion app = Comun.NuevaAplicacion(5);
-			Comun.Abrir(app, Comun.GuardarCara("cara.jpg", ImageFormat.Jpeg));
+			Comun.Abrir(app, Comun.GuardarCara(nombre));
 			app.calculaAutoCaras();
 			app.ejecutar();
 			Assert.True(int.Parse(Comun.Texto(app, "txtCandidatos")) > 0);
