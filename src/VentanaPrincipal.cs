@@ -544,7 +544,7 @@ namespace FaceDetector
 			// System Exit
 			Opciones op = Opciones.getInstance();
 			op.Dispose();
-			System.Windows.Forms.Application.Exit();
+			System.Windows.Forms.Application.ExitThread();
 		}
 
 		private void menuOpciones_Click(object sender, System.EventArgs e)
