@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using FaceDetector;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -84,10 +85,21 @@ namespace FaceDetector.Tests
 		}
 
 		/// <summary>
-		/// A new Aplicacion, as Main makes it, with the settings reset for a short run.
+		/// As a new program finds it: an untrained model and the default settings.
+		/// </summary>
+		public static void Reiniciar()
+		{
+			typeof(AutoCaras).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Opciones().Dispose();
+			Registry.LocalMachine.DeleteSubKeyTree(@"Software\FaceDetector", false);
+		}
+
+		/// <summary>
+		/// A new Aplicacion, as Main makes it, on the default settings but for a short run.
 		/// </summary>
 		public static Aplicacion NuevaAplicacion(int iter)
 		{
+			Reiniciar();
 			Opciones param = Opciones();
 			param.iter = iter;
 			param.tamPobInic = 20;
@@ -109,9 +121,45 @@ namespace FaceDetector.Tests
 			return (VentanaPrincipal) Campo(app, "vent");
 		}
 
+		/// <summary>
+		/// A control or menu item of the main window, by its field's name.
+		/// </summary>
+		public static T Parte<T>(Aplicacion app, string nombre)
+		{
+			return (T) Campo(Ventana(app), nombre);
+		}
+
 		public static string Texto(Aplicacion app, string control)
 		{
-			return ((Control) Campo(Ventana(app), control)).Text;
+			return Parte<Control>(app, control).Text;
+		}
+
+		/// <summary>
+		/// Answers the next modal dialog from a timer with its OK or cancel button, as a user
+		/// would, after antes has worked on it.
+		/// </summary>
+		public static void Responder(DialogResult respuesta, Action<Form> antes = null)
+		{
+			Timer reloj = new Timer();
+			reloj.Interval = 200;
+			reloj.Tick += delegate
+			{
+				Form dialogo = null;
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal)
+						dialogo = f;
+				if (dialogo == null)
+					return;
+				reloj.Stop();
+				if (antes != null)
+					antes(dialogo);
+				IButtonControl boton = respuesta == DialogResult.OK ? dialogo.AcceptButton : dialogo.CancelButton;
+				if (boton != null)
+					boton.PerformClick();
+				else
+					dialogo.DialogResult = respuesta;
+			};
+			reloj.Start();
 		}
 
 		public static object Campo(object obj, string nombre)

@@ -16,6 +16,10 @@ namespace FaceDetector.Tests
 			Assert.True(int.Parse(Comun.Texto(app, "txtCandidatos")) > 0);
 			Assert.Equal(Comun.Opciones().iter.ToString(), Comun.Texto(app, "txtIter"));
 			Assert.True(int.Parse(Comun.Texto(app, "txtCaras")) > 0);
+
+			app.ejecutar();
+			Assert.Contains("Algoritmo ya finalizado", Comun.Texto(app, "textoLog"));
+			Assert.False(Comun.Parte<System.Windows.Forms.MenuItem>(app, "menuEjecucion").Enabled);
 		}
 	}
 }
