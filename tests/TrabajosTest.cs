@@ -157,23 +157,17 @@ namespace FaceDetector.Tests
 			Comun.Abrir(app, Comun.GuardarCara("vistas.jpg"));
 			app.calculaAutoCaras();
 			app.ejecutar();
-			app.mostrarGris();
-			Assert.Same(((IImagen) Comun.Campo(app, "gris")).getImage(), Mostrada(app));
-			Assert.Equal("fichaBN", Ficha(app).Name);
-			app.mostrarValle();
-			Assert.Same(((IImagen) Comun.Campo(app, "valles")).getImage(), Mostrada(app));
-			Assert.Equal("fichaValle", Ficha(app).Name);
-			app.mostrarRegiones();
-			Assert.Same(((IImagen) Comun.Campo(app, "regiones")).getImage(), Mostrada(app));
-			Assert.Equal("fichaRegiones", Ficha(app).Name);
-			app.mostrarCandidatos();
-			Assert.Same(((IImagen) Comun.Campo(app, "candidatos")).getImage(), Mostrada(app));
-			Assert.Equal("fichaCandidatos", Ficha(app).Name);
+			Action[] vistas = {app.mostrarGris, app.mostrarValle, app.mostrarRegiones, app.mostrarCandidatos, app.mostrarOriginal};
+			string[] fases = {"gris", "valles", "regiones", "candidatos", "origen"};
+			string[] fichas = {"fichaBN", "fichaValle", "fichaRegiones", "fichaCandidatos", "fichaOriginal"};
+			for (int i = 0; i < vistas.Length; i++)
+			{
+				vistas[i]();
+				Assert.Same(((IImagen) Comun.Campo(app, fases[i])).getImage(), Mostrada(app));
+				Assert.Equal(fichas[i], Ficha(app).Name);
+			}
 			app.mostrarCaras();
 			Assert.Equal("fichaCaras", Ficha(app).Name);
-			app.mostrarOriginal();
-			Assert.Same(((IImagen) Comun.Campo(app, "origen")).getImage(), Mostrada(app));
-			Assert.Equal("fichaOriginal", Ficha(app).Name);
 		}
 
 		[Fact]
