@@ -14,7 +14,7 @@ namespace DotNetMatrix
 			matriz = Matrix<double>.Build.Dense(filas, columnas);
 		}
 
-		private GeneralMatrix(Matrix<double> m)
+		internal GeneralMatrix(Matrix<double> m)
 		{
 			matriz = m;
 		}
@@ -36,11 +36,6 @@ namespace DotNetMatrix
 		{
 			return new EigenvalueDecomposition(matriz.Evd(Symmetricity.Symmetric));
 		}
-
-		internal static GeneralMatrix Envolver(Matrix<double> m)
-		{
-			return new GeneralMatrix(m);
-		}
 	}
 
 	public class EigenvalueDecomposition
@@ -57,7 +52,7 @@ namespace DotNetMatrix
 		/// </summary>
 		public GeneralMatrix GetV()
 		{
-			return GeneralMatrix.Envolver(evd.EigenVectors);
+			return new GeneralMatrix(evd.EigenVectors);
 		}
 
 		/// <summary>
@@ -65,7 +60,7 @@ namespace DotNetMatrix
 		/// </summary>
 		public GeneralMatrix D
 		{
-			get { return GeneralMatrix.Envolver(evd.D); }
+			get { return new GeneralMatrix(evd.D); }
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace FaceDetector.Tests
 		}
 
 		/// <summary>
-		/// A light face, 96x96, with the eyes 24 px apart at (36,38) and (60,38), offset by dx.
+		/// A light face, 96x96, with 4x2 eyes 24 px apart, from (34,37) and (58,37), offset by dx.
 		/// </summary>
 		public static Bitmap DibujarCara(int dx)
 		{
@@ -69,7 +69,7 @@ namespace FaceDetector.Tests
 		}
 
 		/// <summary>
-		/// A folder of face squares, as Cara cuts them, for Calcular autocaras.
+		/// A folder of face squares, about as Cara cuts them, for Calcular autocaras.
 		/// </summary>
 		public static string Entrenamiento()
 		{
