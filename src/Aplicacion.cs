@@ -178,8 +178,8 @@ namespace FaceDetector
 			cromosomas.seleccionaMejores(hijos);
 			vent.agregaLinea("Poblacion numero " + iteracion + cromosomas.ToString());
 
-			// DoEvents keeps the window responsive during the long loop, so the user can click
-			// again while it runs.
+			// DoEvents keeps the window responsive during the long loop; ejecutar turns the run's
+			// controls off meanwhile, so a click does not start it again.
 			System.Windows.Forms.Application.DoEvents();
 		}
 
@@ -213,6 +213,7 @@ namespace FaceDetector
 				return;
 			}
 
+			vent.deshabilitaEjecucion();
 			switch (actual)
 			{
 				// Each case falls through with goto, so one call runs every phase that remains
@@ -246,6 +247,7 @@ namespace FaceDetector
 				default:
 					throw new ApplicationException("Error en la ejecución del algoritmo");
 			}
+			vent.habilitaEjecucion();
 		}
 
 		public void pasoAdelante()
@@ -349,7 +351,8 @@ namespace FaceDetector
 			{
 				// Every sample is scaled to 28x31, so all training images share one size, which
 				// the model uses as its rows and cols.
-				cjtoEntrenamiento.Add(new Bitmap(Image.FromFile(f), new Size(28,31)));			
+				using (Image muestra = Image.FromFile(f))
+					cjtoEntrenamiento.Add(new Bitmap(muestra, new Size(28,31)));
 			}
 
 			autoCaras.entrenarAutoCaras(cjtoEntrenamiento);

@@ -48,7 +48,7 @@ namespace FaceDetector
 			imagenMedia = new byte[rows, cols];
 
 			//Calculo la imagen media
-			byte[,,] imContraste = new byte[cjtoEntrenamiento.Count, rows, cols];
+			int[,,] imContraste = new int[cjtoEntrenamiento.Count, rows, cols];
 			for (int r = 0; r < rows; r++)
 			{
 				for (int c = 0; c < cols; c++)
@@ -74,10 +74,9 @@ namespace FaceDetector
 				{
 					for (int c = 0; c < cols; c++)
 					{
-						// The absolute value is stored so the difference fits in a byte; the sign
-						// of the difference is lost.
-						imContraste[n, r, c] = (byte)Math.Abs(imagenMedia[r, c]
-							- bmp.GetPixel(c, r).R);
+						// The difference keeps its sign, so the samples vary around the mean.
+						imContraste[n, r, c] = imagenMedia[r, c]
+							- bmp.GetPixel(c, r).R;
 					}
 				}
 			}
@@ -115,7 +114,7 @@ namespace FaceDetector
 			autoCaras = new ArrayList(cjtoEntrenamiento.Count);
 			for (int n = 0; n < cjtoEntrenamiento.Count; n++)
 			{
-				autoCaras.Add(new byte[rows, cols]);
+				autoCaras.Add(new double[rows, cols]);
 				for (int r = 0; r < rows; r++)
 				{
 					for (int c = 0; c < cols; c++)
@@ -123,15 +122,15 @@ namespace FaceDetector
 						double sumDe = 0, sumNum = 0;
 						for (int m = 0; m < cjtoEntrenamiento.Count; m++)
 						{
-							// Each eigenface mixes the difference images, weighted by one row of
-							// V.
-							sumNum += V.GetElement(n, m) * imContraste[m, r, c];
-							sumDe += 255.0 * V.GetElement(n, m);
+							// Each eigenface mixes the difference images, weighted by one column
+							// of V, which is one eigenvector.
+							sumNum += V.GetElement(m, n) * imContraste[m, r, c];
+							sumDe += 255.0 * Math.Abs(V.GetElement(m, n));
 						}
-						// Scales by 255 over the sum of the weights; if those weights add up to
-						// zero, the division gives no usable result.
+						// Scales by 255 over the sum of the weights' sizes, which is never zero;
+						// the eigenface keeps the sign of each pixel.
 						sumNum *= 255.0 / sumDe;
-						((byte[,])autoCaras[n])[r, c] = (byte)sumNum;
+						((double[,])autoCaras[n])[r, c] = sumNum;
 					}
 				}
 			}
@@ -151,7 +150,7 @@ namespace FaceDetector
 				{
 					for (int c = 0; c < cols; c++)
 					{
-						sum += ((byte[,])autoCaras[i])[r,c] * bmp.GetPixel(c, r).R;
+						sum += ((double[,])autoCaras[i])[r,c] * bmp.GetPixel(c, r).R;
 					}
 				}
 				proyeccion.Add(sum);
@@ -177,6 +176,7 @@ namespace FaceDetector
 
 			imMedia.setImage(bmpMedia);
 			IList proyeccionMedia = calcularProyeccion(imMedia);
+			bmpMedia.Dispose();
 
 			double distancia = 0;
 			for (int i = 0; i < proyeccion.Count; i++)

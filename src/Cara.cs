@@ -425,7 +425,7 @@ namespace FaceDetector {
 			
 			/* Intenta encontrar los puntos por el otro lado, solo para la nariz */
 			if (regionCorrecta == 0) {
-				regionCorrecta = 1;
+				regionCorrecta = 5;
 				/* Obtiene la segunda mitad de la proyección */
 				IList segundaMitad = new ArrayList();
 				for (int i = mitad; i < proyX.Count; i++) {

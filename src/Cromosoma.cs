@@ -10,6 +10,7 @@ namespace FaceDetector {
 		private float valor = Single.NegativeInfinity;	// Valor del cromosoma
 		private object individuo = null;					// Individuo evaluado
 		private bool modificado = true;					// Hay/no modificaciones
+		private static Random aleatorios = new Random();	// Generador compartido
 		#endregion
 		
 		#region Constructores
@@ -71,13 +72,10 @@ namespace FaceDetector {
 		}
 
 		/// <summary>
-		/// The new Random is time-seeded, so calls made in quick succession can pick the same bit
-		/// position.
+		/// One generator is shared by every chromosome, so chromosomes mutated in quick succession
+		/// do not all pick the same bit position.
 		/// </summary>
 		public void muta() {
-			/* Generador de números aleatorios */
-			Random aleatorios = new Random();
-
 			/* Selecciona aleatoriamente el bit a mutar */
 			int pos = aleatorios.Next() % this.getLongitud();
 

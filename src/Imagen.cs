@@ -39,8 +39,9 @@ namespace FaceDetector
 			if (im == null)
 			{
 				// A GIF loads as an indexed bitmap, which SetPixel refuses: every format is copied
-				// into a plain Bitmap.
-				im = new Bitmap(Image.FromFile(fich));
+				// into a plain Bitmap, and the file is let go.
+				using (Image leida = Image.FromFile(fich))
+					im = new Bitmap(leida);
 				fichero = fich;
 			}
 			else
@@ -121,6 +122,7 @@ namespace FaceDetector
 					min = 0;
 				}
 			}
+			clon.Dispose();
 		}
 		/// <summary>
 		/// Grey erosion: each pixel becomes the minimum of (neighbour - structuring value) over its
@@ -167,6 +169,7 @@ namespace FaceDetector
 					min = 255;
 				}
 			}
+			clon.Dispose();
 		}
 		public IImagen copiar()
 		{
@@ -279,14 +282,17 @@ namespace FaceDetector
 			  Console.Write("no es un Bitmap");
 			  return ojos;
 			}
+			// F1 and F2 read the neighbours from this clone, since the mask is written into valle
+			// as the scan goes.
+			Bitmap clon = (Bitmap) valle.Clone();
 			for (int i = 0; i < orig.Width; i++)
 			{
 				for (int j = 0; j < orig.Height; j++)
 				{
 					if (regionValle.GetPixel (i, j).R == 255)
 					{
-						f1 = evaluaF1 (i, j, orig, valle);
-						f2 = evaluaF2 (i, j, orig, valle);
+						f1 = evaluaF1 (i, j, orig, clon);
+						f2 = evaluaF2 (i, j, orig, clon);
 						if ((f1 > umbralF1) && (f2 > umbralF2))
 						{
 							
@@ -300,6 +306,7 @@ namespace FaceDetector
 						valle.SetPixel (i, j, Color.FromArgb(0, 0, 0));
 				}
 			}
+			clon.Dispose();
 			
 			return ojos;
 		}
@@ -415,7 +422,8 @@ namespace FaceDetector
 		}
 		
 		/// <summary>
-		/// Steps along the longer axis and adds a diagonal step every cnt iterations. On a
+		/// Steps along the longer axis and adds a diagonal step every cnt iterations; an axis
+		/// stops once it reaches its end, so the steps left on the other finish the line. On a
 		/// horizontal or vertical line the ratio divides by zero and cnt becomes a saturated int,
 		/// so the diagonal step never fires. Neither endpoint is bounds-checked, and the origin
 		/// pixel itself is never painted.
@@ -453,6 +461,10 @@ namespace FaceDetector
 			cuenta = 0;
 			while ((x != destino.X) || (y != destino.Y))
 			{
+				if (x == destino.X)
+					columna = 0;
+				if (y == destino.Y)
+					fila = 0;
 				cuenta++;
 				if (cuenta == cnt)
 				{
@@ -556,9 +568,7 @@ namespace FaceDetector
 						x += Math.Abs(dif);
 					}
 				}
-				// The division is integer division, so the result is truncated before it becomes a
-				// double, e.g. 1000/300 gives 3.0.
-				media = x / (imagen.Height * mitad);
+				media = (double) x / (imagen.Height * mitad);
 			}
 			return media;
 		}

@@ -12,13 +12,23 @@ namespace FaceDetector
 		private static Opciones instance = null;
 		private Microsoft.Win32.RegistryKey clave;
 		/// <summary>
-		/// Opens HKLM\Software for writing, which needs administrator rights; otherwise OpenSubKey
-		/// returns null and the next line throws.
+		/// Opens HKLM\Software for writing, which needs administrator rights; without them the
+		/// settings are kept under the user's own key, HKCU\Software.
 		/// </summary>
 		private Opciones()
 		{
-			RegistryKey pkey = Registry.LocalMachine.OpenSubKey("Software", true);
-			RegistryKey ckey = pkey.CreateSubKey("FaceDetector");
+			RegistryKey pkey, ckey;
+			try
+			{
+				pkey = Registry.LocalMachine.OpenSubKey("Software", true);
+				ckey = pkey.CreateSubKey("FaceDetector");
+			}
+			catch (System.Security.SecurityException)
+			{
+				pkey = Registry.CurrentUser.CreateSubKey("Software");
+				ckey = pkey.CreateSubKey("FaceDetector");
+			}
+			pkey.Close();
 			clave = ckey;
 		}
 		

@@ -32,8 +32,8 @@ namespace FaceDetector {
 			Probabilidad prob = new Probabilidad();
 			
 			Random aleatorios = new Random();
-			/* Genera (tamPobInic) cromosomas */
-			while(i < param.tamPobInic) {
+			/* Genera (tamPobInic) cromosomas; con menos de dos candidatos no hay parejas */
+			while((i < param.tamPobInic) && (T > 1)) {
 				/* Genera ind1 e ind2 de forma aleatoria */
 				ind1 = aleatorios.Next(T);
 				ind2 = aleatorios.Next(T);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -831,9 +832,10 @@ namespace FaceDetector
 			// result is dropped and nothing is written.
 			if (resultado == DialogResult.OK && marcoImagen.Image != null)
 			{
-				// Image.Save with only a path writes the image in its raw format, whatever
-				// extension the user typed.
-				marcoImagen.Image.Save(dialogoGuardar.FileName);
+				// The format follows the extension the user typed: .bmp, .gif, or else JPEG.
+				string ext = System.IO.Path.GetExtension(dialogoGuardar.FileName).ToLower();
+				marcoImagen.Image.Save(dialogoGuardar.FileName, ext == ".bmp" ? ImageFormat.Bmp
+					: ext == ".gif" ? ImageFormat.Gif : ImageFormat.Jpeg);
 			}
 		}
 
@@ -842,7 +844,9 @@ namespace FaceDetector
 			DialogResult resultado = dialogoGuardar.ShowDialog(this);
 			if (resultado == DialogResult.OK && marcoImagen.Image != null)
 			{
-				marcoImagen.Image.Save(dialogoGuardar.FileName);
+				string ext = System.IO.Path.GetExtension(dialogoGuardar.FileName).ToLower();
+				marcoImagen.Image.Save(dialogoGuardar.FileName, ext == ".bmp" ? ImageFormat.Bmp
+					: ext == ".gif" ? ImageFormat.Gif : ImageFormat.Jpeg);
 			}
 		}
 	}

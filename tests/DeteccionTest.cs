@@ -21,5 +21,20 @@ namespace FaceDetector.Tests
 			Assert.Contains("Algoritmo ya finalizado", Comun.Texto(app, "textoLog"));
 			Assert.False(Comun.Parte<System.Windows.Forms.MenuItem>(app, "menuEjecucion").Enabled);
 		}
+
+		[Fact]
+		public void CompletaSinCandidatosNoEncuentraCaras()
+		{
+			Aplicacion app = Comun.NuevaAplicacion(2);
+			string fichero = System.IO.Path.Combine(Comun.Temporal, "vacia.bmp");
+			using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(64, 64))
+				bmp.Save(fichero);
+			Comun.Abrir(app, fichero);
+			app.calculaAutoCaras();
+			app.ejecutar();
+			Assert.Equal("0", Comun.Texto(app, "txtCandidatos"));
+			Assert.Equal("2", Comun.Texto(app, "txtIter"));
+			Assert.Equal("0", Comun.Texto(app, "txtCaras"));
+		}
 	}
 }

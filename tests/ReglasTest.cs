@@ -11,6 +11,14 @@ namespace FaceDetector.Tests
 	public class ReglasTest
 	{
 		/// <summary>
+		/// Each rule starts from the default settings, in the tests' own registry.
+		/// </summary>
+		public ReglasTest()
+		{
+			Comun.Reiniciar();
+		}
+
+		/// <summary>
 		/// A grey image of this width from its values, row after row.
 		/// </summary>
 		private static Imagen Gris(int ancho, params int[] valores)
@@ -95,7 +103,6 @@ namespace FaceDetector.Tests
 		[Fact]
 		public void SeleccionaPadresTomaLosMejoresYAlgunosMas()
 		{
-			Comun.Reiniciar();
 			Poblacion p = Poblacion(0, 1, 2, 3, 4, 5, 6, 7, 8, 9);
 			// porPadres 0.5 of 10 gives 5, made even: 4; porPadresMejores 0.6 of them: the 2 best
 			IList padres = p.seleccionaPadres().getCromosomas();
@@ -109,7 +116,6 @@ namespace FaceDetector.Tests
 		[Fact]
 		public void SeleccionaMejoresDejaDefectuososYRepetidos()
 		{
-			Comun.Reiniciar();
 			Comun.Opciones().tamPobInic = 3;
 			Poblacion p = Poblacion(1, 2, 3);
 			Poblacion hijos = Poblacion(10, float.NegativeInfinity, 5);
@@ -154,7 +160,6 @@ namespace FaceDetector.Tests
 		[Fact]
 		public void RegionOscuraEnElOriginalYClaraEnElValle()
 		{
-			Comun.Reiniciar();
 			Imagen valle = Gris(3, 30, 30, 10);
 			valle.seleccionaRegiones(Gris(3, 60, 80, 60));
 			Assert.Equal(255, Rojo(valle, 0, 0));
@@ -165,7 +170,6 @@ namespace FaceDetector.Tests
 		[Fact]
 		public void CandidatosSoloDondePasanF1YF2()
 		{
-			Comun.Reiniciar();
 			Imagen gris = new Imagen();
 			gris.setImage(Comun.DibujarCara(0));
 			IImagen valles = gris.copiar();
@@ -183,6 +187,47 @@ namespace FaceDetector.Tests
 		}
 
 		[Fact]
+		public void CandidatosNoDependenDelOrdenDeRecorrido()
+		{
+			// F1 and F2 read the valley image, which must not yet hold the mask of the pixels
+			// already scanned: the mirrored face gives the mirrored candidates. With these
+			// thresholds the eye's edge columns are on the border.
+			Comun.Opciones().umbralF1 = -5;
+			Comun.Opciones().umbralF2 = -300;
+			ArrayList[] ojos = new ArrayList[2];
+			for (int k = 0; k < 2; k++)
+			{
+				Bitmap bmp = Comun.DibujarCara(0);
+				if (k == 1)
+					bmp.RotateFlip(RotateFlipType.RotateNoneFlipX);
+				Imagen gris = new Imagen();
+				gris.setImage(bmp);
+				IImagen valles = gris.copiar();
+				valles.cierre();
+				valles.restar(gris);
+				IImagen regiones = valles.copiar();
+				regiones.seleccionaRegiones(gris);
+				ojos[k] = new ArrayList();
+				foreach (Point p in valles.copiar().seleccionaCandidatos(gris, regiones))
+					ojos[k].Add(k == 0 ? p.X * 100 + p.Y : (95 - p.X) * 100 + p.Y);
+				ojos[k].Sort();
+			}
+			Assert.NotEmpty(ojos[0]);
+			Assert.Equal(ojos[0].ToArray(), ojos[1].ToArray());
+		}
+
+		[Fact]
+		public void LineaInclinadaLlegaAlFinal()
+		{
+			Imagen im = new Imagen();
+			im.setImage(new Bitmap(20, 20));
+			// 10 by 3 is no whole ratio: the last step down is taken once x is at its end
+			im.dibujaLinea(new Point(0, 0), new Point(10, 3));
+			Assert.Equal(Color.Red.ToArgb(), ((Bitmap) im.getImage()).GetPixel(10, 3).ToArgb());
+			Assert.Equal(0, ((Bitmap) im.getImage()).GetPixel(11, 3).ToArgb());
+		}
+
+		[Fact]
 		public void ExtraeSubImagenIncluyeLasEsquinasYSubmuestrea()
 		{
 			Imagen im = new Imagen();
@@ -192,10 +237,10 @@ namespace FaceDetector.Tests
 		}
 
 		[Fact]
-		public void AsimetriaEsLaMediaEnteraDeLasDiferenciasEspejo()
+		public void AsimetriaEsLaMediaDeLasDiferenciasEspejo()
 		{
 			// |10 - 40| + |0 - 1| = 31 over 2 pairs
-			Assert.Equal(15.0, Gris(4, 10, 0, 1, 40).calcularAsimetria());
+			Assert.Equal(15.5, Gris(4, 10, 0, 1, 40).calcularAsimetria());
 		}
 
 		[Fact]
@@ -215,7 +260,6 @@ namespace FaceDetector.Tests
 		[Fact]
 		public void RasgosFacialesDeUnaCaraBienFormadaYDeUnaFuera()
 		{
-			Comun.Reiniciar();
 			Imagen im = new Imagen();
 			im.setImage(Comun.DibujarCara(0));
 			Assert.Equal(0, new Cara(new Point(59, 37), new Point(35, 37), im).obtenerRasgosFaciales());
@@ -255,6 +299,46 @@ namespace FaceDetector.Tests
 			Imagen distinta = Gris(28, new int[28 * 31]);
 			Assert.True(ac.distanciaConMedia(ac.calcularProyeccion(distinta))
 				> ac.distanciaConMedia(ac.calcularProyeccion(cara)));
+		}
+
+		/// <summary>
+		/// A 28x31 grey sample: 128 with +d on the left half and -d on the right, or with a block
+		/// of d at x.
+		/// </summary>
+		private static Bitmap Muestra(int d, int x)
+		{
+			Bitmap bmp = new Bitmap(28, 31);
+			for (int r = 0; r < 31; r++)
+				for (int c = 0; c < 28; c++)
+				{
+					int v = x < 0 ? 128 + (c < 14 ? d : -d) : (c >= x && c < x + 6 && r > 10 ? 128 + d : 128);
+					bmp.SetPixel(c, r, Color.FromArgb(v, v, v));
+				}
+			return bmp;
+		}
+
+		[Fact]
+		public void LasAutocarasSonOrtogonalesYGuardanElSigno()
+		{
+			AutoCaras ac = AutoCaras.getInstance();
+			ac.entrenarAutoCaras(new ArrayList {Muestra(90, 2), Muestra(-60, 9), Muestra(40, 20)});
+			IList autoCaras = (IList) Comun.Campo(ac, "autoCaras");
+			double[,] producto = new double[autoCaras.Count, autoCaras.Count];
+			for (int i = 0; i < autoCaras.Count; i++)
+				for (int j = 0; j < autoCaras.Count; j++)
+					for (int r = 0; r < 31; r++)
+						for (int c = 0; c < 28; c++)
+							producto[i, j] += Convert.ToDouble(((Array) autoCaras[i]).GetValue(r, c))
+								* Convert.ToDouble(((Array) autoCaras[j]).GetValue(r, c));
+			for (int i = 0; i < autoCaras.Count; i++)
+				for (int j = 0; j < i; j++)
+					Assert.True(Math.Abs(producto[i, j]) <= 1e-6 * Math.Sqrt(producto[i, i] * producto[j, j]) + 1e-6);
+
+			// The two samples differ from the mean by +d and -d: each lies away from the mean
+			ac.entrenarAutoCaras(new ArrayList {Muestra(40, -1), Muestra(-40, -1)});
+			Imagen muestra = new Imagen();
+			muestra.setImage(Muestra(40, -1));
+			Assert.True(ac.distanciaConMedia(ac.calcularProyeccion(muestra)) > 1);
 		}
 		#endregion
 	}
