@@ -832,11 +832,17 @@ namespace FaceDetector
 			// result is dropped and nothing is written.
 			if (resultado == DialogResult.OK && marcoImagen.Image != null)
 			{
-				// The format follows the extension the user typed: .bmp, .gif, or else JPEG.
-				string ext = System.IO.Path.GetExtension(dialogoGuardar.FileName).ToLower();
-				marcoImagen.Image.Save(dialogoGuardar.FileName, ext == ".bmp" ? ImageFormat.Bmp
-					: ext == ".gif" ? ImageFormat.Gif : ImageFormat.Jpeg);
+				marcoImagen.Image.Save(dialogoGuardar.FileName, formatoDe(dialogoGuardar.FileName));
 			}
+		}
+
+		/// <summary>
+		/// The format follows the extension the user typed: .bmp, .gif, or else JPEG.
+		/// </summary>
+		private static ImageFormat formatoDe(string fichero)
+		{
+			string ext = System.IO.Path.GetExtension(fichero).ToLower();
+			return ext == ".bmp" ? ImageFormat.Bmp : ext == ".gif" ? ImageFormat.Gif : ImageFormat.Jpeg;
 		}
 
 		private void menuGuardar_Click(object sender, System.EventArgs e)
@@ -844,9 +850,7 @@ namespace FaceDetector
 			DialogResult resultado = dialogoGuardar.ShowDialog(this);
 			if (resultado == DialogResult.OK && marcoImagen.Image != null)
 			{
-				string ext = System.IO.Path.GetExtension(dialogoGuardar.FileName).ToLower();
-				marcoImagen.Image.Save(dialogoGuardar.FileName, ext == ".bmp" ? ImageFormat.Bmp
-					: ext == ".gif" ? ImageFormat.Gif : ImageFormat.Jpeg);
+				marcoImagen.Image.Save(dialogoGuardar.FileName, formatoDe(dialogoGuardar.FileName));
 			}
 		}
 	}

@@ -167,23 +167,31 @@ namespace FaceDetector.Tests
 			Assert.Equal(0, Rojo(valle, 2, 0));
 		}
 
-		[Fact]
-		public void CandidatosSoloDondePasanF1YF2()
+		/// <summary>
+		/// The eye candidates of a face, through the stages as Aplicacion runs them.
+		/// </summary>
+		private static IList Candidatos(Bitmap bmp)
 		{
 			Imagen gris = new Imagen();
-			gris.setImage(Comun.DibujarCara(0));
+			gris.setImage(bmp);
 			IImagen valles = gris.copiar();
 			valles.cierre();
 			valles.restar(gris);
 			IImagen regiones = valles.copiar();
 			regiones.seleccionaRegiones(gris);
-			IList ojos = valles.copiar().seleccionaCandidatos(gris, regiones);
+			return valles.copiar().seleccionaCandidatos(gris, regiones);
+		}
+
+		[Fact]
+		public void CandidatosSoloDondePasanF1YF2()
+		{
+			IList ojos = Candidatos(Comun.DibujarCara(0));
 			Assert.NotEmpty(ojos);
 			foreach (Point p in ojos)
 				Assert.True(p.Y >= 37 && p.Y <= 38 && (Math.Abs(p.X - 36) <= 2 || Math.Abs(p.X - 60) <= 2));
 
 			Comun.Opciones().umbralF2 = 1000;
-			Assert.Empty(valles.copiar().seleccionaCandidatos(gris, regiones));
+			Assert.Empty(Candidatos(Comun.DibujarCara(0)));
 		}
 
 		[Fact]
@@ -200,15 +208,8 @@ namespace FaceDetector.Tests
 				Bitmap bmp = Comun.DibujarCara(0);
 				if (k == 1)
 					bmp.RotateFlip(RotateFlipType.RotateNoneFlipX);
-				Imagen gris = new Imagen();
-				gris.setImage(bmp);
-				IImagen valles = gris.copiar();
-				valles.cierre();
-				valles.restar(gris);
-				IImagen regiones = valles.copiar();
-				regiones.seleccionaRegiones(gris);
 				ojos[k] = new ArrayList();
-				foreach (Point p in valles.copiar().seleccionaCandidatos(gris, regiones))
+				foreach (Point p in Candidatos(bmp))
 					ojos[k].Add(k == 0 ? p.X * 100 + p.Y : (95 - p.X) * 100 + p.Y);
 				ojos[k].Sort();
 			}
