@@ -31,7 +31,7 @@ namespace FaceDetector
 		{
 			vent = new VentanaPrincipal(this);
 			opc = new VentanaOpciones();
-			param = Opciones.getInstance() as IOpciones;
+			param = Opciones.getInstance();
 			origen = gris = valles = regiones = candidatos = null;
 			actual = Fase.Carga;
 			iteracion = 0;
@@ -205,7 +205,7 @@ namespace FaceDetector
 		{
 			// Both entry points refuse to run until the eigenface model is trained, because
 			// obtenerCaras needs it.
-			if (!((AutoCaras)AutoCaras.getInstance()).estaEntrenado())
+			if (!AutoCaras.getInstance().estaEntrenado())
 			{
                 System.Windows.Forms.MessageBox.Show("Autocaras no calculadas aun!!",
                                 "Ejecución fallida", System.Windows.Forms.MessageBoxButtons.OK,
@@ -252,7 +252,7 @@ namespace FaceDetector
 
 		public void pasoAdelante()
 		{
-			if (!((AutoCaras)AutoCaras.getInstance()).estaEntrenado())
+			if (!AutoCaras.getInstance().estaEntrenado())
 			{
                 System.Windows.Forms.MessageBox.Show("Autocaras no calculadas aun!!",
                     "Ejecución fallida", System.Windows.Forms.MessageBoxButtons.OK,
@@ -343,7 +343,7 @@ namespace FaceDetector
 		public void calculaAutoCaras()
 		{
 			IList cjtoEntrenamiento = new ArrayList();
-			IAutoCaras autoCaras = AutoCaras.getInstance() as IAutoCaras;
+			IAutoCaras autoCaras = AutoCaras.getInstance();
 			String[] ficheros = System.IO.Directory.GetFiles(
                     param.dirEntrenamiento, "*.jpg");
 

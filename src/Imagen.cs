@@ -20,7 +20,7 @@ namespace FaceDetector
 		{
 			im = null;
 			
-			param = (IOpciones) Opciones.getInstance();
+			param = Opciones.getInstance();
 
 			colorLinea = Color.Red;
 		}
@@ -436,17 +436,17 @@ namespace FaceDetector
 			int columna = 0, fila = 0;
 			int cnt, cuenta;
 			int x, y;
-			difx = (float) origen.X - (float) destino.X;
-			dify = (float) origen.Y - (float) destino.Y;
+			difx = origen.X - destino.X;
+			dify = origen.Y - destino.Y;
 			if (Math.Abs(difx) >= Math.Abs(dify))
 			{
 				mayor = true;
-				cnt = (int) Math.Ceiling((double) (Math.Abs(difx) / (double) Math.Abs(dify)));
+				cnt = (int) Math.Ceiling(Math.Abs(difx) / (double) Math.Abs(dify));
 			}
 			else
 			{
 				mayor = false;
-				cnt = (int) Math.Ceiling((double) (Math.Abs(dify) / (double) Math.Abs(difx)));
+				cnt = (int) Math.Ceiling(Math.Abs(dify) / (double) Math.Abs(difx));
 			}
 			if (difx > 0)
 				columna = -1; //izq

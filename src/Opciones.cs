@@ -106,43 +106,43 @@ namespace FaceDetector
 		/// </summary>
 		public float umbralF1
 		{
-			get {return ((float) (int) clave.GetValue("umbralF1", (int) 1500)) / 100;}
+			get {return ((float) (int) clave.GetValue("umbralF1", 1500)) / 100;}
 			set {clave.SetValue("umbralF1", (int) (value * 100));}
 		}
 		
 		public float umbralF2
 		{
-			get {return ((float) (int) clave.GetValue("umbralF2", (int) 1500))/ 100;}
+			get {return ((float) (int) clave.GetValue("umbralF2", 1500))/ 100;}
 			set {clave.SetValue("umbralF2",(int)( value * 100));}
 		}
 		
 		public float umbralAs
 		{
-			get {return ((float) (int) clave.GetValue("umbralAs", (int) 10000))/ 100;}
+			get {return ((float) (int) clave.GetValue("umbralAs", 10000))/ 100;}
 			set {clave.SetValue("umbralAs",(int)( value * 100));}
 		}
 		
 		public float pesoW11
 		{
-			get {return ((float) (int) clave.GetValue("pesoW11", (int) 500))/ 100;}
+			get {return ((float) (int) clave.GetValue("pesoW11", 500))/ 100;}
 			set {clave.SetValue("pesoW11",(int)( value * 100));}
 		}
 		
 		public float pesoW12
 		{
-			get {return ((float) (int) clave.GetValue("pesoW12", (int) 50))/ 100;}
+			get {return ((float) (int) clave.GetValue("pesoW12", 50))/ 100;}
 			set {clave.SetValue("pesoW12",(int)( value * 100));}
 		}
 		
 		public float pesoW21
 		{
-			get {return ((float) (int) clave.GetValue("pesoW21", (int) 500))/ 100;}
+			get {return ((float) (int) clave.GetValue("pesoW21", 500))/ 100;}
 			set {clave.SetValue("pesoW21",(int)( value * 100));}
 		}
 		
 		public float pesoW22
 		{
-			get {return ((float) (int) clave.GetValue("pesoW22", (int) 50))/ 100;}
+			get {return ((float) (int) clave.GetValue("pesoW22", 50))/ 100;}
 			set {clave.SetValue("pesoW22",(int)( value * 100));}
 		}
 		/// <summary>

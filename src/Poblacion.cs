@@ -151,7 +151,7 @@ namespace FaceDetector {
 				// When c1 holds at least one but fewer than tamPobInic chromosomes, indexing past
 				// its end throws.
 				for(int i = 0; i < param.tamPobInic; i++) {
-					cromosomas.Add((Cromosoma)c1[i]);
+					cromosomas.Add(c1[i]);
 				}
 			}
 		}
@@ -245,7 +245,7 @@ namespace FaceDetector {
 				pobStr += "\n  " + c.ToString();
 				/* Obtiene el array de individuos del cromosoma */
 				Point p1, p2;
-				ArrayList adn = ((ICromosoma)c).getAdn();
+				ArrayList adn = c.getAdn();
 				int c1 = this.getPrimerInd(adn);
 				int c2 = this.getSegundoInd(adn);
 
