@@ -83,8 +83,6 @@ namespace FaceDetector
 
 
 			//Calculo las autocaras
-			double[,] covarianza = new
-				double[cjtoEntrenamiento.Count, cjtoEntrenamiento.Count];
 			// This is an N x N matrix over the N samples instead of one over pixels; for 10
 			// samples it is 10x10, not 868x868.
 			GeneralMatrix matrizCovarianza =
@@ -102,14 +100,12 @@ namespace FaceDetector
 							valorEnCurso += imContraste[i, r, c] * imContraste[j, r, c];
 						}
 					}
-					covarianza[i, j] = valorEnCurso;
 					matrizCovarianza.SetElement(i, j, valorEnCurso);
 				}
 			}
 
 			EigenvalueDecomposition EVD = matrizCovarianza.Eigen();
 			GeneralMatrix V = EVD.GetV();
-			GeneralMatrix D = EVD.D;
 
 			autoCaras = new ArrayList(cjtoEntrenamiento.Count);
 			for (int n = 0; n < cjtoEntrenamiento.Count; n++)

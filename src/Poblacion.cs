@@ -228,7 +228,6 @@ namespace FaceDetector {
 
 		public void setCromosomas(IList lista) {
 			if(lista.Count > 0) {
-				cromosomas = new ArrayList();
 				cromosomas = (ArrayList)((ArrayList)lista).Clone();
 			}
 		}

@@ -54,13 +54,5 @@ namespace DotNetMatrix
 		{
 			return new GeneralMatrix(evd.EigenVectors);
 		}
-
-		/// <summary>
-		/// The diagonal matrix of the eigenvalues.
-		/// </summary>
-		public GeneralMatrix D
-		{
-			get { return new GeneralMatrix(evd.D); }
-		}
 	}
 }
