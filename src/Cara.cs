@@ -103,21 +103,21 @@ namespace FaceDetector {
 				// The eight points are filled in pairs: brows 0-1, eyes 2-3, nostrils 4-5 and
 				// mouth corners 6-7. The X pass and the global pass index these slots directly, so
 				// the Y pass must add all eight first.
-				ArrayList cordenadasFind = new ArrayList(8);
+				ArrayList coordenadas = new ArrayList(8);
 				regOjos = obtenerRegionOjos();
 				regNariz = obtenerRegionNariz();
 				regLabios = obtenerRegionLabios();
 				/* Procesa cada región para extraer los rasgos faciales */
 				/* Calcula las coordenadas Y de los rasgos faciales */
 				regionCorrecta = obtenerCoordenadasY(regOjos, regNariz, regLabios,
-					cordenadasFind);
+					coordenadas);
 				/* Calcula las coordenadas X de los rasgos faciales */
 				if (regionCorrecta == 0)
 					regionCorrecta = obtenerCoordenadasX(regOjos, regNariz, regLabios,
-					cordenadasFind);
+					coordenadas);
 				/* Calcula las cordenadas globales */
 				if (regionCorrecta == 0)
-					obtenerCoordenadasGlobales(cordenadasFind);
+					obtenerCoordenadasGlobales(coordenadas);
 			}
 			return regionCorrecta;
 		}

@@ -20,7 +20,7 @@ namespace FaceDetector
 		/// <summary>
 		/// Corners are pixel points; the flag chooses whether the extracted region is subsampled.
 		/// </summary>
-		IImagen extraeSubImagen(Point topleft, Point bottomright, bool sumbsamplear);
+		IImagen extraeSubImagen(Point topleft, Point bottomright, bool subsamplear);
 		IImagen extraeSubImagenInclinada(Point topleft, Point bottomright, float inclinacion, float shirring) ;
 		void dibujaRectangulo(Point topleft, Point bottomright);
 		void dibujaTrapecio(Point topleft, Point bottomright, float inclinacion, float shirring) ;

@@ -79,7 +79,7 @@ namespace FaceDetector
 		/// </summary>
 		private void dilatacion(byte[][] elemEstr)
 		{
-			byte min = 0;
+			byte max = 0;
 			Bitmap imOrig = im as Bitmap;
 			byte x;
 			if (imOrig == null)
@@ -115,11 +115,11 @@ namespace FaceDetector
 							}
 							else
 								x = 0;
-							if (min < x) min = x;
+							if (max < x) max = x;
 						}
 					}
-					imOrig.SetPixel (i, j, Color.FromArgb(min, min, min));
-					min = 0;
+					imOrig.SetPixel (i, j, Color.FromArgb(max, max, max));
+					max = 0;
 				}
 			}
 			clon.Dispose();
@@ -238,8 +238,8 @@ namespace FaceDetector
 		public void seleccionaRegiones (IImagen original)
 		{
 			byte comparador, comparador2;
-			byte umbralT0 = param.umbralTl;
-			byte umbralT1 = param.umbralTv;
+			byte umbralTl = param.umbralTl;
+			byte umbralTv = param.umbralTv;
 			Bitmap valle = im as Bitmap;
 			Bitmap orig = ((Imagen) original).im as Bitmap;
 			if ((orig == null) || (valle == null))
@@ -253,7 +253,7 @@ namespace FaceDetector
 				{
 					comparador = orig.GetPixel (i, j).R;
 					comparador2 = valle.GetPixel (i, j).R;
-					if ((comparador < umbralT0) && (comparador2 > umbralT1))
+					if ((comparador < umbralTl) && (comparador2 > umbralTv))
 						valle.SetPixel (i, j, Color.FromArgb(255, 255, 255));
 					else
 						valle.SetPixel (i, j, Color.FromArgb(0, 0, 0));
