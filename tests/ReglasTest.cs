@@ -6,7 +6,7 @@ using Xunit;
 namespace FaceDetector.Tests
 {
 	/// <summary>
-	/// The rules that the jobs rest on, a group a class.
+	/// The rules behind the main window's actions, grouped by class.
 	/// </summary>
 	public class ReglasTest
 	{

@@ -7,7 +7,7 @@ using Xunit;
 namespace FaceDetector.Tests
 {
 	/// <summary>
-	/// One test a job of the main window, run through Aplicacion as Main joins it.
+	/// One test for each action of the main window, run through Aplicacion as Main builds it.
 	/// </summary>
 	public class TrabajosTest
 	{
