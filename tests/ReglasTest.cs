@@ -329,8 +329,7 @@ namespace FaceDetector.Tests
 				for (int j = 0; j < autoCaras.Count; j++)
 					for (int r = 0; r < 31; r++)
 						for (int c = 0; c < 28; c++)
-							producto[i, j] += Convert.ToDouble(((Array) autoCaras[i]).GetValue(r, c))
-								* Convert.ToDouble(((Array) autoCaras[j]).GetValue(r, c));
+							producto[i, j] += ((double[,]) autoCaras[i])[r, c] * ((double[,]) autoCaras[j])[r, c];
 			for (int i = 0; i < autoCaras.Count; i++)
 				for (int j = 0; j < i; j++)
 					Assert.True(Math.Abs(producto[i, j]) <= 1e-6 * Math.Sqrt(producto[i, i] * producto[j, j]) + 1e-6);
